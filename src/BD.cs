@@ -30,7 +30,7 @@ public class BD : MonoBehaviour
             {
                 Debug.Log("Up Arrow");
                 _incrémentation++;
-                _bdCases[_incrémentation-1].gameObject.SetActive(true);
+                if (_incrémentation <= _bdCases.Length) _bdCases[_incrémentation-1].gameObject.SetActive(true);
                 // A half-second cooldown, so holding Up Arrow reveals one panel at a time.
                 _duration = Time.time + 0.5f;
             }

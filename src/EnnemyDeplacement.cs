@@ -25,9 +25,9 @@ public class EnnemyDeplacement : MonoBehaviour
     public void Update()
     {
 
-        // The enemy steps only on the same Z press that moves the player, and only when the player
+        // The enemy steps only on the same Z or W press that moves the player, and only when the player
         // has a tile ahead, so both move in lockstep.
-        if(Input.GetKeyDown(KeyCode.Z)&& Time.timeScale ==1 && _myPlayer.CanGoToDroit())
+        if((Input.GetKeyDown(KeyCode.Z) || Input.GetKeyDown(KeyCode.W))&& Time.timeScale ==1 && _myPlayer.CanGoToDroit())
         {
             
             _currentIndex += 1;

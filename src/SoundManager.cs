@@ -47,7 +47,7 @@ public class SoundManager : MonoBehaviour
     private void Update()
     {
         // Each forward press plays footstep clip 2, except when the step counter is 10.
-        if(Input.GetKeyDown(KeyCode.Z) && Time.timeScale == 1 &&_player._parcelCount != 10)
+        if((Input.GetKeyDown(KeyCode.Z) || Input.GetKeyDown(KeyCode.W)) && Time.timeScale == 1 &&_player._parcelCount != 10)
         {
             _sourceSound.loop = false;
             _playSound = _sounds[2];
