@@ -43,10 +43,15 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var script in Scripts().Where(s => !s.started))
+            // Objects made by a Start get theirs in the same frame.
+            List<MonoBehaviour> fresh;
+            while ((fresh = Scripts().Where(s => !s.started).ToList()).Count > 0)
             {
-                script.started = true;
-                script.Send("Start");
+                foreach (var script in fresh)
+                {
+                    script.started = true;
+                    script.Send("Start");
+                }
             }
             Triggers();
             foreach (var script in Scripts())
