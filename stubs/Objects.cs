@@ -23,6 +23,7 @@ namespace UnityEngine
         {
             var from = original as GameObject;
             var copy = new GameObject(from.name + "(Clone)") { tag = from.tag, layer = from.layer };
+            // The first component is the Transform, which the copy has of its own.
             foreach (var component in from.components.Skip(1))
             {
                 var clone = (Component)component.MemberwiseClone();
