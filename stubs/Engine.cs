@@ -67,13 +67,12 @@ namespace UnityEngine
         }
 
         /// <summary>The enabled scripts of active objects.</summary>
-        public static List<MonoBehaviour> Scripts() =>
-            objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(Live).ToList();
+        public static List<MonoBehaviour> Scripts() => Active<MonoBehaviour>().Where(Live).ToList();
+
+        /// <summary>The components of type T on active objects.</summary>
+        internal static IEnumerable<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
 
         static bool Live(MonoBehaviour script) => !script.destroyed && script.enabled && script.gameObject.activeInHierarchy;
-
-        internal static List<Collider> Colliders() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().ToList();
 
         internal static void Start(MonoBehaviour owner, IEnumerator body)
         {
@@ -83,7 +82,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var colliders = Colliders();
+            var colliders = Active<Collider>().ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {

@@ -45,8 +45,7 @@ namespace UnityEngine
             }
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -154,7 +153,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static Collider[] OverlapSphere(Vector3 position, float radius, LayerMask layerMask) =>
-            Engine.Colliders().Where(c => (layerMask.value & 1 << c.gameObject.layer) != 0
+            Engine.Active<Collider>().Where(c => (layerMask.value & 1 << c.gameObject.layer) != 0
                 && Vector3.Distance(position, c.transform.position) < radius + c.radius).ToArray();
     }
 
