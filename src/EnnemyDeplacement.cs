@@ -27,7 +27,7 @@ public class EnnemyDeplacement : MonoBehaviour
 
         // The enemy steps only on the same Z or W press that moves the player, and only when the player
         // has a tile ahead, so both move in lockstep.
-        if((Input.GetKeyDown(KeyCode.Z) || Input.GetKeyDown(KeyCode.W))&& Time.timeScale ==1 && _myPlayer.CanGoToDroit())
+        if((Input.GetKeyDown(KeyCode.Z) || Input.GetKeyDown(KeyCode.W))&& Time.timeScale ==1 && _myPlayer.enabled && _myPlayer.CanGoToDroit())
         {
             
             _currentIndex += 1;

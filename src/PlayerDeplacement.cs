@@ -76,6 +76,7 @@ public class PlayerDeplacement : MonoBehaviour
     public void GoToutDroit()
     {
         Debug.Log("Go tout droit meme");
+        StopAllCoroutines();
                 StartCoroutine(EntrainDeGoToDroit());
         
 

@@ -54,8 +54,8 @@ public class SoundManager : MonoBehaviour
             _sourceSound.clip = _playSound;
             _sourceSound.Play();
         }
-        // While the counter stays at 9, the looping clip 3 is restarted every frame.
-        if(_player._parcelCount == 9)
+        // When the counter reaches 9, the looping clip 3 starts once.
+        if(_player._parcelCount == 9 && _sourceSound.clip != _sounds[3])
         {
             _sourceSound.loop = true;
             _playSound = _sounds[3];

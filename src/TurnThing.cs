@@ -44,21 +44,9 @@ public class TurnThing : MonoBehaviour
             _pivotConducteur.transform.Rotate(new Vector3(0, 90, 0));
 
         }
-        if (unableturnRight == true)
-        {
-            unableturnLeft = false;
-            transform.rotation = Quaternion.Slerp(from.rotation, _pivotConducteur.transform.rotation, timeCount);
-            timeCount = timeCount + Time.deltaTime;
 
-            if (timeCount >= 1)
-            {
-                unableturnRight = false;
-                timeCount = 0;
-            }
-        }
-
-        // S turns 180 degrees using the right-turn flag, and it does not check timeScale.
-        if (Input.GetKeyDown(KeyCode.S) && !unableturnLeft && !unableturnRight)
+        // S turns 180 degrees using the right-turn flag.
+        if (Input.GetKeyDown(KeyCode.S) && Time.timeScale == 1 && !unableturnLeft && !unableturnRight)
         {
             unableturnRight = true;
             _pivotConducteur.transform.Rotate(new Vector3(0, 180, 0));

@@ -107,6 +107,8 @@ namespace UnityEngine
         /// <summary>Stops the coroutine started with this very enumerator.</summary>
         public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.body == routine);
 
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
+
         internal void Send(string message, params object[] args) =>
             GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
     }

@@ -84,6 +84,10 @@ public class GameTests
         Assert.Equal(3, player._parcelCount);
         Play("Z", "Z", "Z", "Z", "Z", "Z");
         Assert.True(sound.loop && sound.clip.name == "Ambience");
+        // While the count stays at 9, the ambience is not started again.
+        sound.Stop();
+        Play("wait 0.1");
+        Assert.False(sound.isPlaying);
         Assert.Contains("lamp 0", Play("Z"));
         Play("Z");
         Assert.Equal(0, player._parcelCount);
@@ -96,6 +100,8 @@ public class GameTests
         Assert.Contains("player (2, 0) heading 90", Play("S", "wait 1", "Q", "wait 1", "Z", "wait 1"));
         Assert.Contains("player (0, 0) heading 270", Play("S", "wait 1", "Z", "wait 1"));
         Assert.Contains("player (0, 2) heading 0", Play("D", "wait 1", "Z", "wait 1"));
+        // A turn lasts one second: a turn asked for during it is ignored.
+        Assert.Contains("heading 90", Play("D", "wait 0.6", "Q", "wait 1"));
     }
 
     [Fact]
