@@ -44,18 +44,18 @@ public class EnnemyDeplacement : MonoBehaviour
         }
     }
 
-    public void AvancerDeUneParcelle(Transform nex_Parcelles)
+    public void AvancerDeUneParcelle(Transform nextParcel)
 
 
     {
 
-        transform.LookAt(new Vector3(nex_Parcelles.position.x, 0, nex_Parcelles.position.z));
+        transform.LookAt(new Vector3(nextParcel.position.x, 0, nextParcel.position.z));
 
         
 
 
 
-        StartCoroutine(EntrainDeGoToDroit(nex_Parcelles));
+        StartCoroutine(EntrainDeGoToDroit(nextParcel));
         
     }
 
