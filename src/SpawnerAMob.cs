@@ -15,7 +15,7 @@ public class SpawnerAMob : MonoBehaviour
         // The marker tile only helps placement in the editor and is hidden at runtime.
         _tileDeRepere.SetActive(false);
 
-        GameObject _spawnMob = (Instantiate(_prefabEnemy, transform.position, Quaternion.identity));
+        GameObject _spawnMob = Instantiate(_prefabEnemy, transform.position, Quaternion.identity);
         // The spawned enemy reads its patrol route from this spawner.
         _spawnMob.GetComponent<EnnemyDeplacement>()._mySpawnerAMob = this;
     }
