@@ -6,7 +6,7 @@ using Xunit;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job, run through play/'s scenes and commands as the program runs them.</summary>
+/// <summary>The game's features, run through play/'s scenes and commands as the program runs them.</summary>
 public class GameTests
 {
     static readonly string[] Step = { "Z", "wait 1" };
